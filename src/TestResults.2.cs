@@ -8,7 +8,7 @@ namespace CHROMAMETER
     /// <summary>
     /// No constructor is declared, so every field starts as null until it is set.
     /// </summary>
-    public class TestResults
+    public partial class TestResults
     {
         //参数设置
         private string productmodel;
