@@ -49,7 +49,7 @@ namespace CHROMAMETER
             {
                 // Swaps to the other instrument's window only when a different model was chosen;
                 // choosing the same model keeps this window open as it is.
-                if (model == "CLM-200H")
+                if (model == "MITEZA-CRM 40")
                 {
                     CLM_200H CLM = new CLM_200H();
                     CLM.Show();

@@ -26,8 +26,8 @@ namespace CHROMAMETER
 
         private void InitializeControl()
         {
-            // The list holds a single entry, so the only selectable index is 0.
-            string[] array = new string[] {"MITEZA-CRM 40"};
+            // Index 0 opens CLM_200H and index 1 opens CLM_200E.
+            string[] array = new string[] {"MITEZA-CRM 40", "CLM-200E"};
             this.cmbProduct.ItemsSource = array;
         }
 
@@ -51,14 +51,14 @@ namespace CHROMAMETER
             }
             string model =ConfigurationManager.AppSettings["ProductModel"];
 
-            // Every ProductModel value, including a missing key, selects index 0.
+            // A missing or unknown ProductModel selects index 0.
             switch (model)
             {
                 case "0":
                     this.cmbProduct.SelectedIndex = 0;
                     break;
                 case "1":
-                    this.cmbProduct.SelectedIndex = 0;
+                    this.cmbProduct.SelectedIndex = 1;
                     break;
                 default:
                     this.cmbProduct.SelectedIndex = 0;

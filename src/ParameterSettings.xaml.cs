@@ -32,9 +32,8 @@ namespace CHROMAMETER
 
         private void InitializeControl()
         {
-            // The list has one entry, so index 0 is the only selection the saved ProductModel can
-            // restore.
-            string[] array = new string[] {"MITEZA-CRM 40"};
+            // Confirm reports the chosen entry, which the measurement windows compare with.
+            string[] array = new string[] {"MITEZA-CRM 40", "CLM-200E"};
             this.cmbProduct.ItemsSource = array;
         }
 
@@ -50,14 +49,14 @@ namespace CHROMAMETER
             }
           
             string model = ConfigurationManager.AppSettings["ProductModel"];
-            // Every ProductModel value, including a missing key, selects index 0.
+            // A missing or unknown ProductModel selects index 0.
             switch (model)
             {
                 case "0":
                     this.cmbProduct.SelectedIndex = 0;
                     break;
                 case "1":
-                    this.cmbProduct.SelectedIndex = 0;
+                    this.cmbProduct.SelectedIndex = 1;
                     break;
                 default:
                     this.cmbProduct.SelectedIndex = 0;
