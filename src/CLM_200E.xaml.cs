@@ -222,9 +222,9 @@ namespace CHROMAMETER
             BitmapEncoder encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(render));
             string filepath = System.AppDomain.CurrentDomain.BaseDirectory;
-            // Month, day and time parts are not zero-padded, so names can differ in length;
-            // readings drawn within the same second reuse a name and overwrite the file.
-            string Time = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString();  //获取当前时间 
+            // Zero-padded down to the millisecond; each draw sleeps 100 ms after saving, so no two
+            // draws share a name while the shown image still holds its file.
+            string Time = DateTime.Now.ToString("yyyyMMddHHmmssfff");  //获取当前时间 
             // The CLM-200E_Images folder is not created here, so it must already exist beside the
             // executable.
             string Image = filepath + "CLM-200E_Images" + "\\" + "CLM-200E_" + Time + ".png";   //指定图片存储的路径

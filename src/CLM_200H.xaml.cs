@@ -210,10 +210,9 @@ namespace CHROMAMETER
             BitmapEncoder encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(render));
             string filepath = System.AppDomain.CurrentDomain.BaseDirectory;
-            // Time parts are not zero-padded; two draws in the same second write to the same file
-            // name.
-            string Time = DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString()
-                + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString();  //获取当前时间 
+            // Zero-padded down to the millisecond; each draw sleeps 100 ms after saving, so no two
+            // draws share a name while the shown image still holds its file.
+            string Time = DateTime.Now.ToString("yyyyMMddHHmmssfff");  //获取当前时间 
             // The folder must already exist; File.Create does not create directories.
             string Image = filepath + "MITEZA-CRM 40_Images" + "\\" + "MITEZA-CRM 40_" + Time + ".png";   //指定图片存储的路径
             //保存图片
