@@ -41,7 +41,7 @@ namespace CHROMAMETER
         /// </summary>
         private void ReadAppSettings()
         {
-            // Existence is tested in the working directory under the fixed name CHROMA
+            // Existence is tested beside the executable under the fixed name CHROMA
             // METER.exe.config; if the file is missing, the fields stay empty and nothing is
             // selected.
             if (!this.IsExist())
@@ -81,8 +81,8 @@ namespace CHROMAMETER
         /// </summary>
         private bool IsExist()
         {
-            string path = Directory.GetCurrentDirectory();
-            string fileFullName = path + @"\CHROMA METER.exe.config";
+            string path = System.AppDomain.CurrentDomain.BaseDirectory;
+            string fileFullName = path + "CHROMA METER.exe.config";
             return File.Exists(fileFullName);
         }
 

@@ -39,9 +39,8 @@ namespace CHROMAMETER
 
         private void ReadAppSettings()
         {
-            // The check looks in the working directory, which can differ from the folder
-            // ConfigurationManager reads from; when it fails, the controls stay empty and nothing
-            // is selected.
+            // The check looks beside the executable, where ConfigurationManager reads from; when
+            // it fails, the controls stay empty and nothing is selected.
             if (!this.IsFileExists())
             {
                 MessageBox.Show("Configuration file has been lost!");
@@ -75,8 +74,8 @@ namespace CHROMAMETER
 
         private bool IsFileExists()
         {
-            string path = Directory.GetCurrentDirectory();
-            string fileFullName = path + @"\CHROMA METER.exe.config"; 
+            string path = System.AppDomain.CurrentDomain.BaseDirectory;
+            string fileFullName = path + "CHROMA METER.exe.config"; 
             return File.Exists(fileFullName);
         }
 
