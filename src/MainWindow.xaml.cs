@@ -130,10 +130,16 @@ namespace CHROMAMETER
         /// </summary>
         private void btnConfirm_Click(object sender, RoutedEventArgs e)
         {
+            // Nothing is selected when the load step bailed out; saving then would store index -1
+            // and close this window with no other open.
+            if (this.cmbProduct.SelectedIndex == -1)
+            {
+                MessageBox.Show("Please select a product");
+                return;
+            }
             // Settings are saved first, so an exception while saving stops the handler before any
             // window opens.
             this.SaveAppSettings();
-            // With no selection (index -1), neither window opens, but this window still closes.
             if (this.cmbProduct.SelectedIndex == 0)
             {
                 CLM_200H form2 = new CLM_200H();

@@ -122,9 +122,14 @@ namespace CHROMAMETER
 
         private void btnConfirm_Click(object sender, RoutedEventArgs e)
         {
+            // Nothing is selected when the load step bailed out; saving then would store index -1,
+            // and SelectedItem would be null.
+            if (this.cmbProduct.SelectedIndex == -1)
+            {
+                MessageBox.Show("Please select a product");
+                return;
+            }
             this.SaveAppSettings();
-            // SelectedItem is null when nothing is selected, and ToString then throws; the load
-            // step normally selects index 0.
             this._del.Invoke(cmbProduct.SelectedItem.ToString());
             this.DialogResult = true;
         }
