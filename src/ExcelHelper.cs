@@ -51,8 +51,7 @@ namespace CHROMAMETER
         {
             // Checked before the try block, so a missing template gets its own message instead of
             // the generic Failed.
-            bool isexit = this.IsFileExists(excelpath);
-            if (!isexit)
+            if (!this.IsFileExists(excelpath))
             {
                 message = "File does not exist!";
                 return false;
@@ -132,8 +131,8 @@ namespace CHROMAMETER
                  // column-4 text.
                  HSSFPatriarch patriarch =(HSSFPatriarch) sheet1.CreateDrawingPatriarch();
                  //create the anchor  
-                 HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 410, 0, (short)1, 7, (short)3, 13);
-                 HSSFPicture pict = (HSSFPicture)patriarch.CreatePicture(anchor, pictureIdx);
+                 HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 410, 0, 1, 7, 3, 13);
+                 patriarch.CreatePicture(anchor, pictureIdx);
 
                  string filename = "";
                  // The dialog appears only after the workbook is filled. If it is cancelled, the
@@ -202,8 +201,7 @@ namespace CHROMAMETER
         {
             // Same flow as WriteToExcelCLM_200H, except for the missing-file message text and that
             // data[15] is never written, so row 13, column 8 keeps its template content.
-            bool isexit = this.IsFileExists(excelpath);
-            if (!isexit)
+            if (!this.IsFileExists(excelpath))
             {
                 message = "File does not Exist";
                 return false;
@@ -265,8 +263,8 @@ namespace CHROMAMETER
                 int pictureIdx = hssfworkbook.AddPicture(bytes, PictureType.PNG);
                 HSSFPatriarch patriarch = (HSSFPatriarch)sheet1.CreateDrawingPatriarch();
                 //create the anchor  
-                HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 410, 0, (short)1, 7, (short)3, 13);
-                HSSFPicture pict = (HSSFPicture)patriarch.CreatePicture(anchor, pictureIdx);
+                HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 410, 0, 1, 7, 3, 13);
+                patriarch.CreatePicture(anchor, pictureIdx);
 
                 string filename = "";
                 this.GetSavePath(out filename);
