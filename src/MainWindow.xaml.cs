@@ -109,19 +109,19 @@ namespace CHROMAMETER
             // Opens the configuration of the running executable. Saving with Modified writes only
             // changed entries, and RefreshSection drops the cached appSettings so later reads see
             // the new value.
-            var kk = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
           
-            var element = kk.AppSettings.Settings[key];
+            var element = config.AppSettings.Settings[key];
 
             if (element == null)
             {
-                kk.AppSettings.Settings.Add(key, value);
+                config.AppSettings.Settings.Add(key, value);
             }
             else
             {
-                kk.AppSettings.Settings[key].Value = value;
+                config.AppSettings.Settings[key].Value = value;
             }
-            kk.Save(ConfigurationSaveMode.Modified);
+            config.Save(ConfigurationSaveMode.Modified);
             ConfigurationManager.RefreshSection("appSettings");
         }
 

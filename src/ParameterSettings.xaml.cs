@@ -99,19 +99,19 @@ namespace CHROMAMETER
         /// </summary>
         private void WriteAppSettings(string key, string value)
         {
-            var kk = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
 
-            var element = kk.AppSettings.Settings[key];
+            var element = config.AppSettings.Settings[key];
 
             if (element == null)
             {
-                kk.AppSettings.Settings.Add(key,value);
+                config.AppSettings.Settings.Add(key,value);
             }
             else
             {
-                kk.AppSettings.Settings[key].Value = value;
+                config.AppSettings.Settings[key].Value = value;
             }
-            kk.Save(ConfigurationSaveMode.Modified);
+            config.Save(ConfigurationSaveMode.Modified);
             ConfigurationManager.RefreshSection("appSettings");
         }
 
