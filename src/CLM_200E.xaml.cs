@@ -184,8 +184,7 @@ namespace CHROMAMETER
             tbT.Text = tr.Tvalue + "K";
             tbPe.Text = tr.Pevalue + "%";
             tbLambda.Text = tr.Lambdavalue + "nm";
-            string Image = DrawImageCLM_200E(tr);
-            return Image;
+            return DrawImageCLM_200E(tr);
         }
         private string DrawImageCLM_200E(TestResults tr)
         {
@@ -216,23 +215,22 @@ namespace CHROMAMETER
             draw.DrawText(formattedText, new Point(220, 30));
             draw.Close();
 
-            // Without this Render call the bitmap stays blank, as the original comment on this
-            // line notes.
+            // Without this Render call the bitmap stays blank.
             render.Render(drawingVisual);//呈现绘图  没有这句效果就是白色图片
             BitmapEncoder encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(render));
-            string filepath = System.AppDomain.CurrentDomain.BaseDirectory;
+            string path = System.AppDomain.CurrentDomain.BaseDirectory;
             // Zero-padded down to the millisecond; each draw sleeps 100 ms after saving, so no two
             // draws share a name while the shown image still holds its file.
             string Time = DateTime.Now.ToString("yyyyMMddHHmmssfff");  //获取当前时间 
             // The CLM-200E_Images folder is not created here, so it must already exist beside the
             // executable.
-            string Image = filepath + "CLM-200E_Images" + "\\" + "CLM-200E_" + Time + ".png";   //指定图片存储的路径
+            string imagePath = path + "CLM-200E_Images" + "\\" + "CLM-200E_" + Time + ".png";   //指定图片存储的路径
             //保存图片
-            using (Stream stm = File.Create(Image)) encoder.Save(stm);
+            using (Stream stm = File.Create(imagePath)) encoder.Save(stm);
             // Pauses after the save before the path is used to load and display the file.
             System.Threading.Thread.Sleep(100);
-            return Image;
+            return imagePath;
         }
         /// <summary>
         /// 判断文件是否存在
@@ -241,8 +239,7 @@ namespace CHROMAMETER
         /// <returns></returns>
         private bool IsFileExists(string filepath)
         {
-            if (File.Exists(filepath)) { return true; }
-            else { return false; }
+            return File.Exists(filepath);
         }
     }
 }

@@ -174,8 +174,7 @@ namespace CHROMAMETER
             tbPe.Text = tr.Pevalue + "%";
             tbLambda.Text = tr.Lambdavalue + "nm";
             tbPHI.Text = tr.PHIvalue;
-            string Image = DrawImageCLM_200H(tr);
-            return Image;
+            return DrawImageCLM_200H(tr);
         }
         private string DrawImageCLM_200H(TestResults tr)
         {
@@ -209,17 +208,17 @@ namespace CHROMAMETER
             render.Render(drawingVisual);//呈现绘图  没有这句效果就是白色图片
             BitmapEncoder encoder = new PngBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(render));
-            string filepath = System.AppDomain.CurrentDomain.BaseDirectory;
+            string path = System.AppDomain.CurrentDomain.BaseDirectory;
             // Zero-padded down to the millisecond; each draw sleeps 100 ms after saving, so no two
             // draws share a name while the shown image still holds its file.
             string Time = DateTime.Now.ToString("yyyyMMddHHmmssfff");  //获取当前时间 
             // The folder must already exist; File.Create does not create directories.
-            string Image = filepath + "MITEZA-CRM 40_Images" + "\\" + "MITEZA-CRM 40_" + Time + ".png";   //指定图片存储的路径
+            string imagePath = path + "MITEZA-CRM 40_Images" + "\\" + "MITEZA-CRM 40_" + Time + ".png";   //指定图片存储的路径
             //保存图片
-            using (Stream stm = File.Create(Image)) encoder.Save(stm);
+            using (Stream stm = File.Create(imagePath)) encoder.Save(stm);
             // Pauses after the save before the path is used to load the file.
             System.Threading.Thread.Sleep(100);
-            return Image;
+            return imagePath;
         }
         /// <summary>
         /// 判断文件是否存在
@@ -228,8 +227,7 @@ namespace CHROMAMETER
         /// <returns></returns>
         private bool IsFileExists(string filepath)
         {
-            if (File.Exists(filepath)) { return true; }
-            else { return false; }
+            return File.Exists(filepath);
         }
     }
 }
