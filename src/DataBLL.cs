@@ -17,8 +17,7 @@ namespace CHROMAMETER
         {
             try
             {
-                string content = File.ReadAllText(filename);
-                return content;//返回原始数据
+                return File.ReadAllText(filename);//返回原始数据
             }
             catch (Exception ex)
             {
@@ -85,8 +84,7 @@ namespace CHROMAMETER
         {
             try
             {
-                string content = File.ReadAllText(filename);
-                return content;//返回原始数据
+                return File.ReadAllText(filename);//返回原始数据
             }
             catch (Exception ex)
             {
