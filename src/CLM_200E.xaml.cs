@@ -11,12 +11,10 @@ namespace CHROMAMETER
 {
     /// <summary>
     /// CLM_200E.xaml 的交互逻辑
+    /// Parses the opened log into records and rebuilds the chart image for each reading chosen.
     /// </summary>
     public partial class CLM_200E : Window
     {
-        /// <summary>
-        /// Parses the opened log into records and rebuilds the chart image for each reading chosen.
-        /// </summary>
         DataBLL dbll = new DataBLL();
         string model;
         /// <summary>

@@ -11,13 +11,11 @@ namespace CHROMAMETER
 {
     /// <summary>
     /// CLM_200H.xaml 的交互逻辑
+    /// This window handles the model with a Φ value, using the MITEZA-CRM 40 template and
+    /// image folder.
     /// </summary>
     public partial class CLM_200H : Window
     {
-        /// <summary>
-        /// This window handles the model with a Φ value, using the MITEZA-CRM 40 template and
-        /// image folder.
-        /// </summary>
         DataBLL dbll = new DataBLL();
         string model;
         /// <summary>
